@@ -1,0 +1,9 @@
+// Stand-in for the Google Analytics plugin: nothing is sent anywhere, a logged screen is printed.
+public class GoogleAnalytics : UnityEngine.MonoBehaviour {
+
+	public static GoogleAnalytics instance;
+
+	void Awake () => instance = this;
+
+	public void LogScreen (string title) => System.Console.WriteLine ("screen " + title);
+}
