@@ -25,7 +25,7 @@ public static class Program {
 		Input.escape = word[0] == "esc";
 		Input.mouseDown = word[0] == "tap";
 		Input.touchCount = Input.mouseDown ? 1 : 0;
-		if (Input.mouseDown) Input.mousePosition = new Vector3 (float.Parse (word[1]), float.Parse (word[2]));
+		if (Input.mouseDown) Input.mousePosition = new (float.Parse (word[1]), float.Parse (word[2]));
 		for (float t = word[0] == "wait" ? float.Parse (word[1]) : 0.01f; t > 0.001f; t -= 0.02f)
 			Engine.Frame ();
 		var status = $"{Application.loadedLevelName} size {Camera.main?.orthographicSize:0.##}";
@@ -36,7 +36,7 @@ public static class Program {
 
 	static T Add<T> (string name) where T : Component, new() => new GameObject (name).AddComponent<T> ();
 
-	static AudioClip Clip (string name) => new AudioClip { name = name };
+	static AudioClip Clip (string name) => new () { name = name };
 
 	static void BuildLoader () {
 		Add<Loader> ("Loader");
@@ -62,8 +62,8 @@ public static class Program {
 		nav.volume = Box ("volume", 7, 4.5f, cam.transform);
 		nav.pause = Box ("pause", 8.5f, 4.5f, cam.transform);
 		nav.spriteRendererVolume = nav.volume.AddComponent<SpriteRenderer> ();
-		nav.volumeOn = new Sprite { name = "volume_on" };
-		nav.volumeOff = new Sprite { name = "volume_off" };
+		nav.volumeOn = new () { name = "volume_on" };
+		nav.volumeOff = new () { name = "volume_off" };
 
 		var player = Box ("Player", 0, -3.5f);
 		player.tag = "Player";
@@ -74,7 +74,7 @@ public static class Program {
 		var control = player.AddComponent<PlayerControl> ();
 		control.speed = 12;
 		control.jumpSound = Clip ("jump");
-		control.groundCheck = new Transform { parent = player.transform, localPosition = new Vector3 (0, -0.5f) };
+		control.groundCheck = new Transform { parent = player.transform, localPosition = new (0, -0.5f) };
 		typeof (PlayerControl).GetField ("whatIsGround", BindingFlags.Instance | BindingFlags.NonPublic).SetValue (control, (LayerMask)256);
 		Ground ("Start ground", -33, 63);
 
@@ -91,7 +91,7 @@ public static class Program {
 				chunk.AddComponent<Collision> ().explosion = Clip ("explosion");
 				var obstacle = chunk.AddComponent<Collider2D> ();
 				obstacle.isTrigger = true;
-				obstacle.center = new Vector2 (place += 3, 1);
+				obstacle.center = new (place += 3, 1);
 				field.SetValue (spawner, chunk);
 			}
 		var explosion = new GameObject ("explosion", true).AddComponent<ParticleSystem> ();
@@ -103,7 +103,7 @@ public static class Program {
 		var box = new GameObject (name, prefab);
 		box.AddComponent<Collider2D> ();
 		box.transform.parent = parent;
-		box.transform.localPosition = new Vector3 (x, y);
+		box.transform.localPosition = new (x, y);
 		return box;
 	}
 
@@ -112,8 +112,8 @@ public static class Program {
 		var ground = Box (name, x, -4.5f, null, prefab);
 		ground.layer = 8;
 		var box = ground.GetComponent<Collider2D> ();
-		box.center = new Vector2 (width / 2, 0);
-		box.size = new Vector2 (width, 1);
+		box.center = new (width / 2, 0);
+		box.size = new (width, 1);
 		ground.AddComponent<TerrainDestroyer> ();
 		return ground;
 	}

@@ -75,12 +75,12 @@ namespace UnityEngine {
 
 	public struct Vector2 (float x, float y) {
 		public float x = x, y = y;
-		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
+		public static implicit operator Vector2 (Vector3 v) => new (v.x, v.y);
 	}
 
 	public struct Vector3 (float x, float y, float z = 0) {
 		public float x = x, y = y;
-		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y);
+		public static Vector3 operator + (Vector3 a, Vector3 b) => new (a.x + b.x, a.y + b.y);
 	}
 
 	public struct Quaternion { public static Quaternion identity; public static Quaternion Euler (float x, float y, float z) => identity; }

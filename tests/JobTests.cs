@@ -11,7 +11,7 @@ public class JobTests {
 	readonly StringWriter log = new ();
 
 	string Open (string prefs = "", int width = 1920) {
-		File.WriteAllText (PlayerPrefs.file = Path.GetTempFileName (), prefs);
+		File.WriteAllText (PlayerPrefs.file = "TestPrefs.txt", prefs);
 		Screen.width = width;
 		Time.timeScale = AudioListener.volume = 1;
 		Console.SetOut (log);
