@@ -54,7 +54,7 @@ public static class Program {
 
 	static void BuildGame () {
 		var cam = MainCamera ();
-		cam.AddComponent<CameraVelocity> ();
+		var run = cam.AddComponent<CameraVelocity> ();
 		cam.AddComponent<Rigidbody2D> ().gravityScale = 0;
 		var nav = Add<AudioSource> ("Nav").gameObject.AddComponent<GameNav> ();
 		nav.buttonSound = Clip ("button");
@@ -72,7 +72,7 @@ public static class Program {
 		body.mass = 2;
 		body.gravityScale = 3;
 		var control = player.AddComponent<PlayerControl> ();
-		control.speed = 12;
+		control.speed = run.speed;
 		control.jumpSound = Clip ("jump");
 		control.groundCheck = new Transform { parent = player.transform, localPosition = new (0, -0.5f) };
 		typeof (PlayerControl).GetField ("whatIsGround", BindingFlags.Instance | BindingFlags.NonPublic).SetValue (control, (LayerMask)256);
