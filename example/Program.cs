@@ -1,4 +1,4 @@
-// The host's part: builds the levels and plays them from commands.
+// The host: builds the levels and plays them from commands.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -83,7 +83,7 @@ public static class Program {
 		var spawner = Add<TerrainSpawner> ("Terrain Spawner");
 		spawner.spawnYPos = -4.5f;
 		int place = 5;
-		// Eight chunks of ground that differ only in where their obstacle stands.
+		// Eight chunks that differ only in where their obstacle stands.
 		foreach (var field in typeof (TerrainSpawner).GetFields ())
 			if (field.FieldType == typeof (GameObject)) {
 				var chunk = Ground (field.Name, 0, 30, true);

@@ -1,4 +1,4 @@
-// Stand-in for the Google Analytics plugin: nothing is sent anywhere, a logged screen is printed.
+// Stand-in for the Google Analytics plugin: nothing is sent, a logged screen is printed.
 public class GoogleAnalytics : UnityEngine.MonoBehaviour {
 
 	public static GoogleAnalytics instance;

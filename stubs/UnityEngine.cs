@@ -1,4 +1,4 @@
-// Stand-in for the Unity 4 engine: only what src/Scripts and the example call, plainly done.
+// Stand-in for the Unity 4 engine: only what src/Scripts and the example call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -191,7 +191,7 @@ namespace UnityEngine {
 			if (next != null) Load ();
 		}
 
-		// Runs a coroutine to its next yield, then on after its wait while its owner lives.
+		// Steps a coroutine after each wait while its owner lives.
 		internal static void Resume (MonoBehaviour owner, IEnumerator routine) {
 			if (owner && routine.MoveNext ()) Later ((routine.Current as WaitForSeconds)?.seconds ?? 0, () => Resume (owner, routine));
 		}

@@ -111,9 +111,10 @@ public class JobTests {
 		var paused = Run ("tap 1810 990");
 		Assert.Equal ((0f, paused), (Time.timeScale, Run ("wait 0.5")));
 		Assert.NotEqual (paused, Run ("tap 1810 990", "wait 0.1"));
-		Assert.StartsWith ("Game", Run ("tap 110 990", "wait 0.1"));
+		Assert.StartsWith ("Game", Run ("tap 1810 990", "tap 110 990", "wait 0.1"));
 		Assert.StartsWith ("Menu", Run ("wait 0.1"));
-		Assert.Equal (5, Count ("sound button"));
-		Assert.StartsWith ("Menu", Run ("tap 960 540", "wait 0.3", "esc"));
+		Assert.Equal (6, Count ("sound button"));
+		Assert.StartsWith ("Menu", Run ("tap 960 540", "wait 0.3", "tap 1810 990", "esc"));
+		Assert.StartsWith ("Game", Run ("tap 960 540", "wait 0.3"));
 	}
 }

@@ -85,12 +85,14 @@ public class GameNav : MonoBehaviour {
 
 			if(Input.GetKey(KeyCode.Escape))
 			{
+				Time.timeScale = 1f;
 				Application.LoadLevel("Menu");
 			}
 		}
 		
 		IEnumerator BackMenu()
 		{
+					Time.timeScale = 1f;
 					yield return new WaitForSeconds(0.2f);
 					Application.LoadLevel ("Menu");
 		}
