@@ -4,14 +4,14 @@ public class CameraSetup : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		float screenWidth = 1920;
 		float screenHeight = 1080;
 		int PPU = 100; //pixels per unit
 
 		float desiredRatio = screenWidth / screenHeight;
-		float currentRatio = (float)Screen.width / (float)Screen.height;
+		float currentRatio = (float)Screen.width / Screen.height;
 
 		if(currentRatio >= desiredRatio)
 		{
