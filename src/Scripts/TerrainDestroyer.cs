@@ -13,8 +13,7 @@ public class TerrainDestroyer : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		Vector3 position = transform.position;
-		if (position.x < cam.transform.position.x - 64)
+		if (transform.position.x < cam.transform.position.x - 64)
 		{
 			Destroy(gameObject);
 		}
