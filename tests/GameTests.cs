@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // One class: the engine's state is static.
-public class JobTests {
+public class GameTests {
 
 	readonly StringWriter log = new ();
 
